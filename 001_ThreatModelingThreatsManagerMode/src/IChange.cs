@@ -1,0 +1,16 @@
+using PostSharp.Patterns.Collections;
+using PostSharp.Patterns.Contracts;
+using System.CodeDom;
+using System.CodeDom.Compiler;
+using ThreatModeling.ThreatsManager.Aspects;
+
+namespace ThreatModeling.ThreatsManager.Model
+{
+    public interface IChange
+    {
+        /// <summary>
+        /// Reverses the effect of this one change; nothing here provides a redo.
+        /// </summary>
+        void Undo();
+    }
+}
