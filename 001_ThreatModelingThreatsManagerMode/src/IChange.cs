@@ -1,5 +1,3 @@
-using PostSharp.Patterns.Collections;
-using PostSharp.Patterns.Contracts;
 using System.CodeDom;
 using System.CodeDom.Compiler;
 using ThreatModeling.ThreatsManager.Aspects;

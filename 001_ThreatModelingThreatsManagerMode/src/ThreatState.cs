@@ -1,6 +1,3 @@
-using PostSharp.Patterns.Collections;
-using PostSharp.Patterns.Contracts;
-using PostSharp.Reflection;
 using ThreatModeling.ThreatsManager.Aspects;
 
 namespace ThreatModeling.ThreatsManager.Model

@@ -2,9 +2,9 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using DevComponents.AdvTree;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using Exceptionless;
@@ -619,6 +619,9 @@ namespace ThreatModelingThreatsManager
 
         private void ConfigureExceptionlessProxy()
         {
+            // No proxy while the Proxy setting is blank.
+            ExceptionlessClient.Default.Configuration.Proxy = string.IsNullOrWhiteSpace(_settings.Proxy)
+                ? null : new WebProxy(_settings.Proxy, _settings.Port);
         }
 
         /// <summary>

@@ -160,6 +160,7 @@ namespace ThreatModelingThreatsManager
                                 priority.PriorityValues.Add(new PriorityValueProperty(value.Name, value.Value));
                             }
                         }
+                        section.Priority = priority;
                     }
 
                     // Saving happens only when an old file path was found, so the migrated values

@@ -1,0 +1,64 @@
+using System.Configuration;
+
+namespace ThreatModelingThreatsManager
+{
+    /// <summary>
+    /// A stored on/off setting, for a threat property or a marker.
+    /// </summary>
+    public class Property : ConfigurationElement
+    {
+        public Property()
+        {
+        }
+
+        public Property(string name, bool enabled)
+        {
+            Name = name;
+            Enabled = enabled;
+        }
+
+        [ConfigurationProperty("name", IsRequired = true, IsKey = true)]
+        public string Name
+        {
+            get
+            {
+                return (string)this["name"];
+            }
+            set
+            {
+                this["name"] = value;
+            }
+        }
+
+        [ConfigurationProperty("enabled", IsRequired = false, DefaultValue = true)]
+        public bool Enabled
+        {
+            get
+            {
+                return (bool)this["enabled"];
+            }
+            set
+            {
+                this["enabled"] = value;
+            }
+        }
+    }
+
+    public class PropertiesCollection : ConfigurationElementCollection
+    {
+        public void Add(Property property)
+        {
+            BaseAdd(property);
+        }
+
+        protected override ConfigurationElement CreateNewElement()
+        {
+            return new Property();
+        }
+
+        protected override object GetElementKey(ConfigurationElement element)
+        {
+            return ((Property)element).Name;
+        }
+    }
+}
