@@ -128,15 +128,16 @@ namespace ThreatModeling.ThreatsManager.Model
         /// </summary>
         public void Save(string fileName)
         {
-            var settings = new XmlWriterSettings
+            // The data contract serializer's own text writer writes the untouched nodes as they
+            // were read.
+            using (var stream = File.Create(fileName))
             {
-                Encoding = new UTF8Encoding(_byteOrderMark),
-                OmitXmlDeclaration = !(_document.FirstChild is XmlDeclaration),
-                NewLineHandling = NewLineHandling.Entitize
-            };
-            using (var writer = XmlWriter.Create(fileName, settings))
-            {
-                _document.Save(writer);
+                var preamble = new UTF8Encoding(_byteOrderMark).GetPreamble();
+                stream.Write(preamble, 0, preamble.Length);
+                using (var writer = XmlDictionaryWriter.CreateTextWriter(stream, new UTF8Encoding(false), false))
+                {
+                    _document.WriteContentTo(writer);
+                }
             }
             File.WriteAllLines(Path.ChangeExtension(fileName, Strings.CompanionExtension),
                 _threats.Where(x => !string.IsNullOrEmpty(x.Mark)).Select(x => x.Key + "\t" + x.Mark));

@@ -320,7 +320,7 @@ namespace ThreatModelingThreatsManager
 
         /// <summary>
         /// The mark is written to the grid cell and to the threat. "Block" stands for Scope.All and
-        /// null for Clear. Only _dirty is set here, and DirtyUpdated is not raised.
+        /// null for Clear. The panel turns dirty, so that the marks are saved.
         /// </summary>
         private void MarkRow(Scope scope, GridRow row)
         {
@@ -343,7 +343,7 @@ namespace ThreatModelingThreatsManager
             {
                 threat.Mark = mark;
             }
-            _dirty = true;
+            SetDirty();
         }
 
         private void DoApply(object sender, EventArgs e)

@@ -17,10 +17,13 @@ namespace Exceptionless
         public event EventHandler<EventSubmittingEventArgs> SubmittingEvent;
 
         /// <summary>
-        /// Hooks the program's unhandled exceptions, on the UI thread and elsewhere.
+        /// Hooks the program's unhandled exceptions, on the UI thread and elsewhere, once however
+        /// often it is called.
         /// </summary>
         public void Register(bool showDialog = true)
         {
+            Application.ThreadException -= OnThreadException;
+            AppDomain.CurrentDomain.UnhandledException -= OnUnhandledException;
             Application.ThreadException += OnThreadException;
             AppDomain.CurrentDomain.UnhandledException += OnUnhandledException;
         }
