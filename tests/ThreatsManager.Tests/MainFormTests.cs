@@ -327,6 +327,14 @@ namespace ThreatsManager.Tests
                 Assert.True(Ui.AlertShown($"File '{saved[1]}' saved successfully."));
                 Assert.Equal(ThreatState.Mitigated, new ThreatModel(Path.Combine(folder, saved[1])).GetThreat("T5").State);
                 Assert.Equal("Threats Manager - Sample", form.Text);
+
+                var copy = Path.Combine(folder, "Copy.tm7");
+                Ui.Field<SaveFileDialog>(form, "_saveDialog").FileName = copy;
+                Ui.WhenShown(x => x.Text == "Save Threat Model As...", dialog =>
+                    Ui.All(dialog).OfType<Button>().First(x => x.Text.Replace("&", "") == "Save").PerformClick());
+                Ui.Menu(form, "_saveAs").PerformClick();
+                Assert.Equal("Threats Manager - Copy", form.Text);
+                Assert.Equal(ThreatState.Mitigated, new ThreatModel(copy).GetThreat("T5").State);
                 Ui.Close(form);
             });
         }

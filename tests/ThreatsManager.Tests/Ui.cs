@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -199,7 +200,12 @@ namespace ThreatsManager.Tests
 
         public static Control Find(Control owner, string name)
         {
-            return owner.Controls.Find(name, true).Single();
+            return All(owner).Single(x => x.Name == name);
+        }
+
+        public static IEnumerable<Control> All(Control owner)
+        {
+            return owner.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
         }
     }
 }
