@@ -118,21 +118,7 @@ namespace ThreatModelingThreatsManager
         }
     }
 
-    public class PriorityValuesCollection : ConfigurationElementCollection
+    public class PriorityValuesCollection : NamedElementCollection<PriorityValueProperty>
     {
-        public void Add(PriorityValueProperty value)
-        {
-            BaseAdd(value);
-        }
-
-        protected override ConfigurationElement CreateNewElement()
-        {
-            return new PriorityValueProperty();
-        }
-
-        protected override object GetElementKey(ConfigurationElement element)
-        {
-            return ((PriorityValueProperty)element).Name;
-        }
     }
 }

@@ -44,21 +44,28 @@ namespace ThreatModelingThreatsManager
         }
     }
 
-    public class PropertiesCollection : ConfigurationElementCollection
+    public class PropertiesCollection : NamedElementCollection<Property>
     {
-        public void Add(Property property)
+    }
+
+    /// <summary>
+    /// A collection of configuration elements keyed by their "name" attribute.
+    /// </summary>
+    public class NamedElementCollection<T> : ConfigurationElementCollection where T : ConfigurationElement, new()
+    {
+        public void Add(T element)
         {
-            BaseAdd(property);
+            BaseAdd(element);
         }
 
         protected override ConfigurationElement CreateNewElement()
         {
-            return new Property();
+            return new T();
         }
 
         protected override object GetElementKey(ConfigurationElement element)
         {
-            return ((Property)element).Name;
+            return element.ElementInformation.Properties["name"].Value;
         }
     }
 }

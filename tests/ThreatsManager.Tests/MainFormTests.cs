@@ -51,9 +51,8 @@ namespace ThreatsManager.Tests
         [Fact]
         public void OpenShowsTheThreatTypesWithTheirThreatsAndTheCounters()
         {
-            Ui.Run(() =>
+            Ui.WithSample((form, file) =>
             {
-                var form = Ui.Open(Ui.CopySample());
                 Assert.Equal("Threats Manager - Sample", form.Text);
                 var types = Ui.Grid(form).PrimaryGrid.Rows.OfType<GridRow>().ToList();
                 Assert.Equal(new[] { "Spoofing the Client", "SQL Injection", "Elevation of Privilege", "Custom Threat" },
@@ -64,16 +63,14 @@ namespace ThreatsManager.Tests
                 Assert.Equal(50, Ui.Field<ToolStripProgressBar>(form, "_progress").Value);
                 Assert.All(new[] { "_save", "_saveAs", "_close", "_options", "_markers", "_expandThreatTypes", "_collapseThreatTypes" },
                     x => Assert.True(Ui.Menu(form, x).Enabled));
-                Ui.Close(form);
             });
         }
 
         [Fact]
         public void ClickingAThreatShowsItsPropertiesAndATypeHidesThem()
         {
-            Ui.Run(() =>
+            Ui.WithSample((form, file) =>
             {
-                var form = Ui.Open(Ui.CopySample());
                 Ui.Click(form, "T1");
                 var label = Ui.Field<Control>(Ui.Panel(form), "_label");
                 Assert.Equal("Threat <font color=\"Black\">\"Spoofing of Browser\"</font> on <font color=\"Black\">\"Request\"</font> " +
@@ -86,16 +83,14 @@ namespace ThreatsManager.Tests
 
                 Ui.Click(form, "SQL Injection");
                 Assert.False(Ui.Field<Control>(Ui.Panel(form), "_properties").Visible);
-                Ui.Close(form);
             });
         }
 
         [Fact]
         public void ChangingTheStateRecoloursAndCounts()
         {
-            Ui.Run(() =>
+            Ui.WithSample((form, file) =>
             {
-                var form = Ui.Open(Ui.CopySample());
                 Ui.Click(form, "T1");
                 Ui.Editor<ComboBox>(form, "Status").SelectedItem = "Mitigated";
 
@@ -114,16 +109,14 @@ namespace ThreatsManager.Tests
                 Ui.Editor<ComboBox>(form, "Status").SelectedItem = "Not Applicable";
                 Assert.Equal(Color.LightBlue, Ui.Row(form, "T2").CellStyles.Default.Background.Color1);
                 Assert.Equal(Color.LightGreen, Ui.Row(form, "Spoofing the Client").CellStyles.Default.Background.Color1);
-                Ui.Close(form);
             });
         }
 
         [Fact]
         public void EditingAPropertyChangesTheThreatAndThePriority()
         {
-            Ui.Run(() =>
+            Ui.WithSample((form, file) =>
             {
-                var form = Ui.Open(Ui.CopySample());
                 Ui.Click(form, "T1");
                 Ui.Editor<RichTextBox>(form, "Title").Text = "Spoofed browser";
                 Assert.Equal("Spoofed browser", Model(form).GetThreat("T1").GetValue("Title"));
@@ -133,16 +126,14 @@ namespace ThreatsManager.Tests
                 Ui.Editor<ComboBox>(form, "Priority").SelectedItem = "Low";
                 Assert.Equal("Low", Model(form).GetThreat("T1").GetValue("Priority"));
                 Assert.Equal(1, Model(form).GetPriorityForThreatTypeName("Spoofing the Client"));
-                Ui.Close(form);
             });
         }
 
         [Fact]
         public void InsertingNamesAndTheClipboardWorkOnTheFocusedText()
         {
-            Ui.Run(() =>
+            Ui.WithSample((form, file) =>
             {
-                var form = Ui.Open(Ui.CopySample());
                 Ui.Click(form, "T3");
                 var text = Ui.Editor<RichTextBox>(form, "StateInformation");
                 text.Focus();
@@ -160,17 +151,14 @@ namespace ThreatsManager.Tests
                 Assert.Equal("Web App Database Query Parameters are bound.", Clipboard.GetText());
                 Ui.Menu(form, "_paste").PerformClick();
                 Assert.Equal("Web App Database Query Parameters are bound. ", Model(form).GetThreat("T3").GetValue("StateInformation"));
-                Ui.Close(form);
             });
         }
 
         [Fact]
         public void MarksAreShownSavedAndOpenedAgain()
         {
-            Ui.Run(() =>
+            Ui.WithSample((form, file) =>
             {
-                var file = Ui.CopySample();
-                var form = Ui.Open(file);
                 Ui.ContextMenu(form, "T1", "Mark as Red");
                 Ui.ContextMenu(form, "T5", "Mark as Block");
                 Ui.ContextMenu(form, "T4", "Mark as Gray");
@@ -180,23 +168,21 @@ namespace ThreatsManager.Tests
                 Assert.Equal(DBNull.Value, Ui.Row(form, "T4")["Mark"].Value);
                 Ui.Field<OptionsInfo>(form, "_settings").SmartBackup = false;
                 Ui.Menu(form, "_save").PerformClick();
-                Ui.Close(form);
 
                 Assert.Equal(new[] { "T1\tRed", "T5\tBlock" }, File.ReadAllLines(Path.ChangeExtension(file, ".tmc7")));
-                form = Ui.Open(file);
-                Assert.Equal("Red", Ui.Row(form, "T1")["Mark"].Value);
-                Ui.Menu(form, "_clearAllMarkers").PerformClick();
-                Assert.Null(Model(form).GetThreat("T5").Mark);
-                Ui.Close(form);
+                var reopened = Ui.Open(file);
+                Assert.Equal("Red", Ui.Row(reopened, "T1")["Mark"].Value);
+                Ui.Menu(reopened, "_clearAllMarkers").PerformClick();
+                Assert.Null(Model(reopened).GetThreat("T5").Mark);
+                Ui.Close(reopened);
             });
         }
 
         [Fact]
         public void ApplyToCopiesStateAndPropertiesWithTheNamesReplaced()
         {
-            Ui.Run(() =>
+            Ui.WithSample((form, file) =>
             {
-                var form = Ui.Open(Ui.CopySample());
                 var model = Model(form);
                 Ui.Click(form, "T1");
                 Ui.Editor<ComboBox>(form, "Status").SelectedItem = "Mitigated";
@@ -213,16 +199,14 @@ namespace ThreatsManager.Tests
                 Assert.Equal(ThreatState.NeedsInvestigation, t2.State);
                 Assert.Equal("Low", t2.GetValue("Priority"));
                 Assert.Equal(ThreatState.Mitigated, model.GetThreat("T1").State);
-                Ui.Close(form);
             });
         }
 
         [Fact]
         public void ApplyToSkipsRowsOutsideTheScopeAndBlockedOnes()
         {
-            Ui.Run(() =>
+            Ui.WithSample((form, file) =>
             {
-                var form = Ui.Open(Ui.CopySample());
                 var t2 = Model(form).GetThreat("T2");
                 Ui.ContextMenu(form, "T2", "Mark as Gray");
                 Ui.ContextMenu(form, "T1", "Apply to Only Red");
@@ -236,16 +220,14 @@ namespace ThreatsManager.Tests
                 Ui.Editor<ComboBox>(form, "Status").SelectedItem = "Mitigated";
                 Ui.ContextMenu(form, "T1", "Apply to Everything but Blocked");
                 Assert.Equal(ThreatState.AutoGenerated, t2.State);
-                Ui.Close(form);
             });
         }
 
         [Fact]
         public void SmartCopyReplacesNamesExactlyOnlyWithStrictChecking()
         {
-            Ui.Run(() =>
+            Ui.WithSample((form, file) =>
             {
-                var form = Ui.Open(Ui.CopySample());
                 var settings = Ui.Field<OptionsInfo>(form, "_settings");
                 var t4 = Model(form).GetThreat("T4");
                 Model(form).GetThreat("T3").SetValue("Title", "web app to database", null, null, null);
@@ -260,16 +242,14 @@ namespace ThreatsManager.Tests
                 settings.SmartCopy = false;
                 Ui.ContextMenu(form, "T3", "Apply to Everything but Blocked");
                 Assert.Equal("Web App builds the Query for Database.\r\nParameters are bound.", t4.GetValue("UserThreatDescription"));
-                Ui.Close(form);
             });
         }
 
         [Fact]
         public void SetThreatAsModifiedStampsTheSelectedThreat()
         {
-            Ui.Run(() =>
+            Ui.WithSample((form, file) =>
             {
-                var form = Ui.Open(Ui.CopySample());
                 Ui.Field<OptionsInfo>(form, "_settings").UserName = "dave";
                 Ui.Click(form, "T2");
                 Ui.Menu(form, "_setThreatAsModified").PerformClick();
@@ -278,16 +258,14 @@ namespace ThreatsManager.Tests
                 Assert.True(threat.ModifiedAt > DateTime.Now.AddMinutes(-1));
                 Assert.Equal("dave", Ui.Row(form, "T2")["ChangedBy"].Value);
                 Assert.Null(Model(form).GetThreat("T1").ChangedBy);
-                Ui.Close(form);
             });
         }
 
         [Fact]
         public void UndoReversesTheLastChangeInTheModelAndTheGrid()
         {
-            Ui.Run(() =>
+            Ui.WithSample((form, file) =>
             {
-                var form = Ui.Open(Ui.CopySample());
                 Ui.Click(form, "T1");
                 Ui.Editor<RichTextBox>(form, "Title").Text = "Changed";
                 Ui.Menu(form, "_undo").PerformClick();
@@ -296,23 +274,20 @@ namespace ThreatsManager.Tests
                 Assert.Equal("Spoofing of Browser", Ui.Editor<RichTextBox>(form, "Title").Text);
                 Assert.True(Ui.AlertShown("Change of Title successfully undone."));
                 Assert.False(Ui.Menu(form, "_undo").Enabled);
-                Ui.Close(form);
             });
         }
 
         [Fact]
         public void SaveKeepsTheNewestBackupsAndTheirCompanions()
         {
-            Ui.Run(() =>
+            Ui.WithSample((form, file) =>
             {
-                var file = Ui.CopySample();
                 var folder = Path.GetDirectoryName(file);
                 foreach (var stamp in new[] { "20200101000000", "20210101000000" })
                 {
                     File.Copy(file, Path.Combine(folder, $"Sample_{stamp}.tm7"));
                     File.WriteAllText(Path.Combine(folder, $"Sample_{stamp}.tmc7"), "");
                 }
-                var form = Ui.Open(file);
                 Ui.Menu(form, "_save").PerformClick();
                 Assert.True(Ui.AlertShown("Document has not changed."));
 
@@ -335,16 +310,14 @@ namespace ThreatsManager.Tests
                 Ui.Menu(form, "_saveAs").PerformClick();
                 Assert.Equal("Threats Manager - Copy", form.Text);
                 Assert.Equal(ThreatState.Mitigated, new ThreatModel(copy).GetThreat("T5").State);
-                Ui.Close(form);
             });
         }
 
         [Fact]
         public void CloseWithChangesAsksAndCancelKeepsTheModel()
         {
-            Ui.Run(() =>
+            Ui.WithSample((form, file) =>
             {
-                var form = Ui.Open(Ui.CopySample());
                 Ui.Click(form, "T1");
                 Ui.Editor<ComboBox>(form, "Status").SelectedItem = "Mitigated";
                 Ui.Answer("Save before closing", DialogResult.Cancel);
@@ -366,17 +339,14 @@ namespace ThreatsManager.Tests
                 Ui.Answer("Save before exiting", DialogResult.Cancel);
                 form.Close();
                 Assert.True(form.Visible);
-                Ui.Close(form);
             });
         }
 
         [Fact]
         public void OptionsOkSavesTheSettingsAndCancelChangesNothing()
         {
-            Ui.Run(() =>
+            Ui.WithSample((form, file) =>
             {
-                var file = Ui.CopySample();
-                var form = Ui.Open(file);
                 Ui.WhenShown(x => x is OptionsForm, options =>
                 {
                     ((CheckBox)Ui.Find(options, "_smartCopy")).Checked = false;
@@ -399,37 +369,33 @@ namespace ThreatsManager.Tests
                 Assert.Equal("erin", settings.UserName);
                 Assert.False(settings.Properties.Single(x => x.Name == "Title").Enabled);
                 Assert.False(Ui.Field<OptionsInfo>(form, "_settings").SmartCopy);
-                Ui.Close(form);
             });
         }
 
         [Fact]
         public void MarkerColoursChooseTheMarksOfferedAndAreKept()
         {
-            Ui.Run(() =>
+            Ui.WithSample((form, file) =>
             {
-                var form = Ui.Open(Ui.CopySample());
                 Ui.Menu(form, "_redMarker").PerformClick();
                 var menu = Ui.Field<ContextMenuStrip>(Ui.Panel(form), "_contextMenuThreats");
                 Assert.DoesNotContain(menu.Items.Cast<ToolStripItem>(), x => x.Text == "Mark as Red");
                 Assert.Contains(menu.Items.Cast<ToolStripItem>(), x => x.Text == "Mark as Gray");
-                Ui.Close(form);
 
-                form = new MainForm();
-                form.Show();
-                Ui.Call(form, "OpenFile", Ui.CopySample());
-                Assert.False(Ui.Menu(form, "_redMarker").Checked);
-                Assert.True(Ui.Menu(form, "_blueMarker").Checked);
-                Ui.Close(form);
+                var restarted = new MainForm();
+                restarted.Show();
+                Ui.Call(restarted, "OpenFile", file);
+                Assert.False(Ui.Menu(restarted, "_redMarker").Checked);
+                Assert.True(Ui.Menu(restarted, "_blueMarker").Checked);
+                Ui.Close(restarted);
             });
         }
 
         [Fact]
         public void PrioritiesFollowTheNumbersSetInOptions()
         {
-            Ui.Run(() =>
+            Ui.WithSample((form, file) =>
             {
-                var form = Ui.Open(Ui.CopySample());
                 Assert.Equal(4, Model(form).GetPriorityForThreatTypeName("Spoofing the Client"));
                 Assert.Equal(2, Model(form).GetPriorityForThreatTypeName("SQL Injection"));
                 Assert.Equal(0, Model(form).GetPriorityForThreatTypeName("Elevation of Privilege"));
@@ -440,16 +406,14 @@ namespace ThreatsManager.Tests
                 });
                 Ui.Menu(form, "_options").PerformClick();
                 Assert.Equal(7, Model(form).GetPriorityForThreatTypeName("SQL Injection"));
-                Ui.Close(form);
             });
         }
 
         [Fact]
         public void SelectAllThreatsSelectsTheActiveTypeAndCollapseHidesThem()
         {
-            Ui.Run(() =>
+            Ui.WithSample((form, file) =>
             {
-                var form = Ui.Open(Ui.CopySample());
                 Ui.Click(form, "T3");
                 Ui.Menu(form, "_selectAllThreats").PerformClick();
                 Assert.Equal(new[] { "T3", "T4" }, Ui.Grid(form).ActiveGrid.SelectedRows.Select(x => x["Key"].Value));
@@ -460,16 +424,14 @@ namespace ThreatsManager.Tests
                 Assert.Throws<InvalidOperationException>(() => Ui.Click(form, "T3"));
                 Ui.Menu(form, "_expandThreatTypes").PerformClick();
                 Ui.Click(form, "T3");
-                Ui.Close(form);
             });
         }
 
         [Fact]
         public void AboutShowsTheProgramsNameAndVersion()
         {
-            Ui.Run(() =>
+            Ui.WithSample((form, file) =>
             {
-                var form = Ui.Open(Ui.CopySample());
                 string text = null;
                 Ui.WhenShown(x => x is AboutBox, about =>
                 {
@@ -478,7 +440,6 @@ namespace ThreatsManager.Tests
                 });
                 Ui.Menu(form, "_about").PerformClick();
                 Assert.Equal("Threats Manager|Version 1.0.0.0|Copyright © the Threats Manager authors", text);
-                Ui.Close(form);
             });
         }
 
@@ -514,9 +475,8 @@ namespace ThreatsManager.Tests
         [Fact]
         public void TheTelemetryProxyFollowsTheSettings()
         {
-            Ui.Run(() =>
+            Ui.WithSample((form, file) =>
             {
-                var form = Ui.Open(Ui.CopySample());
                 Assert.Null(ExceptionlessClient.Default.Configuration.Proxy);
                 Ui.WhenShown(x => x is OptionsForm, options =>
                 {
@@ -527,7 +487,6 @@ namespace ThreatsManager.Tests
                 Ui.Menu(form, "_options").PerformClick();
                 var proxy = (WebProxy)ExceptionlessClient.Default.Configuration.Proxy;
                 Assert.Equal(new Uri("http://proxy.local:3128"), proxy.Address);
-                Ui.Close(form);
             });
         }
     }

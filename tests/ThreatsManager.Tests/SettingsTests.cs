@@ -88,9 +88,8 @@ namespace ThreatsManager.Tests
         [Fact]
         public void CompletenessFollowsTheMethodAndTheThreshold()
         {
-            Ui.Run(() =>
+            Ui.WithSample((form, file) =>
             {
-                var form = Ui.Open(Ui.CopySample());
                 var settings = Ui.Field<OptionsInfo>(form, "_settings");
                 var progress = Ui.Field<System.Windows.Forms.ToolStripProgressBar>(form, "_progress");
                 var target = Ui.Field<System.Windows.Forms.ToolStripStatusLabel>(form, "_target");
@@ -107,7 +106,6 @@ namespace ThreatsManager.Tests
                 Ui.Call(form, "CalculateCompleteness");
                 Assert.Equal(33, progress.Value);
                 Assert.False(target.Visible);
-                Ui.Close(form);
             });
         }
     }

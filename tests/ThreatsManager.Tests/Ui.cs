@@ -70,6 +70,20 @@ namespace ThreatsManager.Tests
         }
 
         /// <summary>
+        /// Runs the test on the main window with a copy of the sample model open.
+        /// </summary>
+        public static void WithSample(Action<MainForm, string> test)
+        {
+            Run(() =>
+            {
+                var file = CopySample();
+                var form = Open(file);
+                test(form, file);
+                Close(form);
+            });
+        }
+
+        /// <summary>
         /// Starts the main window behind an earlier consent, as a user's Yes left it, and opens the
         /// model with all threat types expanded.
         /// </summary>
