@@ -54,7 +54,7 @@ namespace ThreatModelingThreatsManager.Dialogs
         protected T AddRow<T>(string label, T control) where T : Control
         {
             if (label != null)
-                _table.Controls.Add(new Label { Text = label, AutoSize = true, Anchor = AnchorStyles.Left });
+                _table.Controls.Add(new Label { Text = label, AutoSize = true, Anchor = AnchorStyles.Left | AnchorStyles.Top, Padding = new Padding(0, 4, 0, 0) });
             control.Dock = DockStyle.Fill;
             _table.Controls.Add(control);
             if (label == null)
