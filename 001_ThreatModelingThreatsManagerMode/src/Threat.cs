@@ -11,8 +11,6 @@ namespace ThreatModeling.ThreatsManager.Model
     /// </summary>
     public class Threat
     {
-        private const string InstanceNs = "http://www.w3.org/2001/XMLSchema-instance";
-
         private readonly ThreatModel _model;
         private readonly XmlElement _node;
 
@@ -31,10 +29,10 @@ namespace ThreatModeling.ThreatsManager.Model
 
         public string Key { get; private set; }
         public string TypeId => GetField("TypeId");
-        public Guid PageGuid => ParseGuid(GetField("DrawingSurfaceGuid"));
-        public Guid FlowGuid => ParseGuid(GetField("FlowGuid"));
-        public Guid SourceGuid => ParseGuid(GetField("SourceGuid"));
-        public Guid TargetGuid => ParseGuid(GetField("TargetGuid"));
+        public Guid PageGuid => ThreatModel.ParseGuid(GetField("DrawingSurfaceGuid"));
+        public Guid FlowGuid => ThreatModel.ParseGuid(GetField("FlowGuid"));
+        public Guid SourceGuid => ThreatModel.ParseGuid(GetField("SourceGuid"));
+        public Guid TargetGuid => ThreatModel.ParseGuid(GetField("TargetGuid"));
         public string ChangedBy => GetField("ChangedBy");
 
         public DateTime ModifiedAt
@@ -138,7 +136,7 @@ namespace ThreatModeling.ThreatsManager.Model
 
         private static string GetText(XmlElement element)
         {
-            if (element == null || element.GetAttribute("nil", InstanceNs) == "true")
+            if (element == null || element.GetAttribute("nil", ThreatModel.InstanceNs) == "true")
                 return null;
             return element.InnerText;
         }
@@ -150,19 +148,13 @@ namespace ThreatModeling.ThreatsManager.Model
             if (value == null)
             {
                 element.IsEmpty = true;
-                element.SetAttribute("nil", InstanceNs, "true");
+                element.SetAttribute("nil", ThreatModel.InstanceNs, "true");
             }
             else
             {
-                element.RemoveAttribute("nil", InstanceNs);
+                element.RemoveAttribute("nil", ThreatModel.InstanceNs);
                 element.InnerText = value;
             }
-        }
-
-        private static Guid ParseGuid(string text)
-        {
-            Guid.TryParse(text, out Guid result);
-            return result;
         }
     }
 }

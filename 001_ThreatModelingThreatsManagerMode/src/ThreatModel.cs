@@ -15,7 +15,7 @@ namespace ThreatModeling.ThreatsManager.Model
     public class ThreatModel
     {
         internal const string ArraysNs = "http://schemas.microsoft.com/2003/10/Serialization/Arrays";
-        private const string InstanceNs = "http://www.w3.org/2001/XMLSchema-instance";
+        internal const string InstanceNs = "http://www.w3.org/2001/XMLSchema-instance";
 
         private readonly XmlDocument _document = new XmlDocument { PreserveWhitespace = true };
         private readonly bool _byteOrderMark;
@@ -41,16 +41,16 @@ namespace ThreatModeling.ThreatsManager.Model
             var root = _document.DocumentElement;
             foreach (var page in Children(Child(root, "DrawingSurfaceList"), "DrawingSurfaceModel"))
             {
-                _pages[ParseGuid(Child(page, "Guid"))] = Child(page, "Header")?.InnerText;
+                _pages[ParseGuid(Child(page, "Guid")?.InnerText)] = Child(page, "Header")?.InnerText;
                 foreach (var entry in Children(Child(page, "Borders"), "KeyValueOfguidanyType"))
                 {
                     if (Enum.TryParse(GetTypeName(entry), out ElementType elementType))
-                        _elements[ParseGuid(Child(entry, "Key"))] = new ElementInfo(GetName(entry), elementType);
+                        _elements[ParseGuid(Child(entry, "Key")?.InnerText)] = new ElementInfo(GetName(entry), elementType);
                 }
                 foreach (var entry in Children(Child(page, "Lines"), "KeyValueOfguidanyType"))
                 {
                     if (GetTypeName(entry) == "Connector")
-                        _flows[ParseGuid(Child(entry, "Key"))] = new Info(GetName(entry));
+                        _flows[ParseGuid(Child(entry, "Key")?.InnerText)] = new Info(GetName(entry));
                 }
             }
 
@@ -243,9 +243,9 @@ namespace ThreatModeling.ThreatsManager.Model
             return Child(attribute, "Value")?.InnerText;
         }
 
-        private static Guid ParseGuid(XmlElement element)
+        internal static Guid ParseGuid(string text)
         {
-            Guid.TryParse(element?.InnerText, out Guid result);
+            Guid.TryParse(text, out Guid result);
             return result;
         }
     }
