@@ -59,6 +59,16 @@ namespace ThreatModelingThreatsManager
             }
         }
 
+        /// <summary>
+        /// Always modified: Mono's Configuration.Save writes back only the elements changed since
+        /// they were read, and would drop this priority from user.config whenever a save leaves it
+        /// alone.
+        /// </summary>
+        protected override bool IsModified()
+        {
+            return true;
+        }
+
         public int CompareTo(object obj)
         {
             int ret = 1;

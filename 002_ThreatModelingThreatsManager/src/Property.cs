@@ -53,6 +53,16 @@ namespace ThreatModelingThreatsManager
     /// </summary>
     public class NamedElementCollection<T> : ConfigurationElementCollection where T : ConfigurationElement, new()
     {
+        /// <summary>
+        /// Always modified: Mono's Configuration.Save writes back only the elements changed since
+        /// they were read, and would drop this collection from user.config whenever a save leaves it
+        /// alone.
+        /// </summary>
+        protected override bool IsModified()
+        {
+            return true;
+        }
+
         public void Add(T element)
         {
             BaseAdd(element);
