@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -8,6 +9,7 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
 using DevComponents.DotNetBar.SuperGrid;
+using Microsoft.Win32;
 using ThreatModelingThreatsManager;
 using Xunit;
 
@@ -96,6 +98,25 @@ namespace ThreatsManager.Tests
             Call(form, "OpenFile", file);
             Menu(form, "_expandThreatTypes").PerformClick();
             return form;
+        }
+
+        /// <summary>
+        /// Starts the program in a process of its own on the model, as the README does, behind an
+        /// earlier consent, and ends it once the condition holds (within a minute).
+        /// </summary>
+        public static void RunProgram(string file, Func<bool> done)
+        {
+            var exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ThreatModelingThreatsManager.exe");
+            var info = FileVersionInfo.GetVersionInfo(exe);
+            using (var key = Registry.CurrentUser.CreateSubKey($@"Software\{info.CompanyName}\{info.ProductName}\{info.ProductVersion}"))
+                key.SetValue("Consent", true);
+            using (var program = Process.Start(new ProcessStartInfo("mono", $"\"{exe}\" \"{file}\"") { UseShellExecute = false }))
+            {
+                var held = SpinWait.SpinUntil(done, TimeSpan.FromMinutes(1));
+                program.Kill();
+                program.WaitForExit();
+                Assert.True(held);
+            }
         }
 
         public static void Close(MainForm form)
