@@ -2,6 +2,7 @@
 // elements, bound to a DataSet with one nested panel per related parent row.
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Data;
 using System.Drawing;
 using System.Linq;
@@ -51,7 +52,31 @@ namespace DevComponents.DotNetBar.SuperGrid
 
     public class GridContainer : GridElement
     {
-        public List<GridElement> Rows { get; } = new List<GridElement>();
+        public GridContainer()
+        {
+            Rows = new GridElementCollection(this);
+        }
+
+        public GridElementCollection Rows { get; }
+    }
+
+    /// <summary>
+    /// Clearing the rows lays the grid out again, so that it no longer shows or reaches them.
+    /// </summary>
+    public class GridElementCollection : Collection<GridElement>
+    {
+        private readonly GridContainer _owner;
+
+        internal GridElementCollection(GridContainer owner)
+        {
+            _owner = owner;
+        }
+
+        protected override void ClearItems()
+        {
+            base.ClearItems();
+            _owner.SuperGrid?.Relayout();
+        }
     }
 
     public class GridColumn
