@@ -166,10 +166,11 @@ namespace DevComponents.DotNetBar
             form.Location = new Point(area.Right - form.Width - 8, area.Bottom - form.Height - 8);
             form.Controls.Add(new Label { Text = text, Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter });
             var timer = new Timer { Interval = 4000 };
+            // Disposed, not closed: Mono leaves a window open that is closed while a dialog is modal.
             timer.Tick += (sender, e) =>
             {
                 timer.Dispose();
-                form.Close();
+                form.Dispose();
             };
             timer.Start();
             form.Show();
