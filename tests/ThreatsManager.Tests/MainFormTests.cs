@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -328,6 +329,7 @@ namespace ThreatsManager.Tests
                 Ui.Menu(form, "_close").PerformClick();
                 Assert.Null(Model(form));
                 Assert.Empty(Ui.Grid(form).PrimaryGrid.Rows);
+                Assert.DoesNotContain(Ui.Field<IEnumerable>(Ui.Grid(form), "_lines").Cast<object>(), x => Ui.Field<GridRow>(x, "Row") != null);
                 Assert.Equal("Threats Manager", form.Text);
                 Assert.False(Ui.Menu(form, "_save").Enabled);
                 Assert.False((bool)Ui.Call(form, "OpenFile", Path.Combine(Path.GetTempPath(), "missing.tm7")));

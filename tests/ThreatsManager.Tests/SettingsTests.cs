@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Xml.Serialization;
 using ThreatModeling.ThreatsManager.Model;
 using ThreatModelingThreatsManager;
 using Xunit;
@@ -56,33 +57,62 @@ namespace ThreatsManager.Tests
         }
 
         [Fact]
+        public void SavingOneGroupKeepsTheOthers()
+        {
+            Ui.FreshSettings();
+            var settings = Load();
+            settings.SetProperty("Title", false);
+            settings.SetPriorityValue("High", 7);
+            settings.UserName = "alice";
+            settings.Save();
+
+            settings = Load();
+            settings.SetMarker("Yellow", false);
+            settings.Save();
+
+            var loaded = Load();
+            Assert.False(loaded.Properties.Single(x => x.Name == "Title").Enabled);
+            Assert.Equal(7, loaded.Priority.PriorityValues.OfType<PriorityValueProperty>().First(x => x.Name == "High").Value);
+            Assert.Equal("alice", loaded.UserName);
+            Assert.DoesNotContain(loaded.Markers, x => x.Name == "Yellow");
+        }
+
+        [Fact]
         public void FirstStartOfANewVersionTakesOverTheOlderUserConfig()
         {
-            // An older version's folder beside the current one's, named after the program.
+            // The program's own first start shows where this platform keeps its settings; the
+            // older version's folder goes beside that version's folder, which is then removed.
             var folder = Ui.FreshSettings();
-            var old = Path.Combine(folder, System.Diagnostics.Process.GetCurrentProcess().ProcessName + "_Url_older", "0.9.0.0", "user.config");
+            var model = Ui.CopySample();
+            string current = null;
+            Ui.RunProgram(model, () => Directory.Exists(folder) &&
+                (current = Directory.GetFiles(folder, "user.config", SearchOption.AllDirectories).SingleOrDefault()) != null);
+            var version = Path.GetDirectoryName(current);
+            var old = Path.Combine(Path.GetDirectoryName(version), "0.9.0.0", "user.config");
             Directory.CreateDirectory(Path.GetDirectoryName(old));
             File.WriteAllText(old, "<configuration><threatsManager updated=\"True\" smartCopy=\"False\" strictChecking=\"True\" " +
                 "completenessThreshold=\"80\" completenessMethod=\"AllButNotStarted\" smartBackup=\"False\" maxVersions=\"3\" " +
                 "userName=\"carol\" proxy=\"proxy.local\" port=\"8080\"><properties><add name=\"Title\" enabled=\"False\" /></properties>" +
                 "<markers><add name=\"Red\" enabled=\"False\" /></markers><priority name=\"Priority\" label=\"Priority\"><values>" +
                 "<add name=\"High\" value=\"9\" /><add name=\"Medium\" value=\"5\" /></values></priority></threatsManager></configuration>");
+            Directory.Delete(version, true);
 
-            var settings = Load();
+            // What the program wrote once it had taken the older values over (it may write again).
+            string text = null;
+            Ui.RunProgram(model, () => File.Exists(current) && (text = File.ReadAllText(current)).Contains("userName=\"carol\"") &&
+                text.EndsWith("</configuration>"));
+            var settings = ((UserConfig)new XmlSerializer(typeof(UserConfig)).Deserialize(new StringReader(text))).ThreatsManagerConfig;
             Assert.False(settings.SmartCopy);
             Assert.True(settings.StrictChecking);
             Assert.Equal(80, settings.CompletenessThreshold);
             Assert.Equal(CompletenessMethod.AllButNotStarted, settings.CompletenessMethod);
             Assert.False(settings.SmartBackup);
             Assert.Equal(3, settings.MaxVersions);
-            Assert.Equal("carol", settings.UserName);
             Assert.Equal("proxy.local", settings.Proxy);
             Assert.Equal(8080, settings.Port);
             Assert.False(settings.Properties.Single(x => x.Name == "Title").Enabled);
-            Assert.DoesNotContain(settings.Markers, x => x.Name == "Red");
-            Assert.Equal(new[] { "High=9", "Medium=5" },
-                settings.Priority.PriorityValues.OfType<PriorityValueProperty>().Select(x => x.Name + "=" + x.Value));
-            Assert.Equal(2, Directory.GetFiles(folder, "user.config", SearchOption.AllDirectories).Length);
+            Assert.False(settings.Markers.Single(x => x.Name == "Red").Enabled);
+            Assert.Equal(new[] { "High=9", "Medium=5" }, settings.Priority.Values.Select(x => x.Name + "=" + x.Value));
         }
 
         [Fact]
