@@ -29,8 +29,9 @@ namespace ThreatModelingThreatsManager
         private readonly Tarnishable<int> _port;
 
         /// <summary>
-        /// Copy constructor behind Clone. Each scalar setting gets a new Tarnishable wrapper, so
-        /// setting a value on the copy leaves the source's wrappers untouched.
+        /// Copy constructor behind Clone. Each scalar setting gets a new Tarnishable wrapper, and the
+        /// priority, properties and markers are copied, so changing the copy leaves the source
+        /// untouched.
         /// </summary>
         private OptionsInfo(OptionsInfo options)
         {
@@ -45,7 +46,12 @@ namespace ThreatModelingThreatsManager
             _completenessMethod = new Tarnishable<CompletenessMethod>(options.CompletenessMethod);
             _smartBackup = new Tarnishable<bool>(options.SmartBackup);
             _maxVersions = new Tarnishable<int>(options.MaxVersions);
-            _priority = new Tarnishable<PriorityProperty>(options.Priority);
+            var priority = options.Priority == null ? null : new PriorityProperty(options.Priority.Name, options.Priority.Label);
+            foreach (var value in options.Priority?.PriorityValues.OfType<PriorityValueProperty>() ?? Enumerable.Empty<PriorityValueProperty>())
+            {
+                priority.PriorityValues.Add(new PriorityValueProperty(value.Name, value.Value));
+            }
+            _priority = new Tarnishable<PriorityProperty>(priority);
             _userName = new Tarnishable<string>(options.UserName);
             _proxy = new Tarnishable<string>(options.Proxy);
             _port = new Tarnishable<int>(options.Port);
@@ -56,7 +62,7 @@ namespace ThreatModelingThreatsManager
             {
                 foreach (var property in options.Properties)
                 {
-                    _properties.Add(property.Name, property);
+                    _properties.Add(property.Name, (PropertyOptionInfo)property.Clone());
                 }
             }
 
@@ -64,7 +70,7 @@ namespace ThreatModelingThreatsManager
             {
                 foreach (var marker in options.Markers)
                 {
-                    _markers.Add(marker.Name, marker);
+                    _markers.Add(marker.Name, (MarkerOptionInfo)marker.Clone());
                 }
             }
         }
@@ -226,7 +232,8 @@ namespace ThreatModelingThreatsManager
                     dirsFound.AddRange(dir.EnumerateDirectories());
                 }
 
-                var latestDir = dirsFound.Where(x => string.Compare(di.FullName, x.FullName, StringComparison.OrdinalIgnoreCase) != 0)
+                var latestDir = dirsFound.Where(x => string.Compare(di.FullName, x.FullName, StringComparison.OrdinalIgnoreCase) != 0 &&
+                        File.Exists(Path.Combine(x.FullName, "user.config")))
                     .OrderByDescending(x => x.CreationTime).FirstOrDefault();
                 if (latestDir != null)
                 {

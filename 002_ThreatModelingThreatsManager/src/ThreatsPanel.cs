@@ -75,10 +75,16 @@ namespace ThreatModelingThreatsManager
                     _totalThreats = _mitigatedThreats = _needInvestigationThreats = _notApplicableThreats = _notStartedThreats = 0;
                     // Update the UI
                     CountersUpdated?.Invoke();
-                    // Reset controls
+                    // Reset controls, and release the removed ones with the old layout control.
+                    var controls = _properties.Controls.OfType<Control>().ToArray();
                     _properties.Controls.Clear();
                     _properties.RootGroup.Items.Clear();
                     _bottom.Controls.Remove(_properties);
+                    foreach (var control in controls)
+                    {
+                        control.Dispose();
+                    }
+                    _properties.Dispose();
                     // The property controls are built for each model, so the layout control is
                     // replaced with an empty one before another model can be loaded.
                     _properties = new LayoutControl()
@@ -206,6 +212,7 @@ namespace ThreatModelingThreatsManager
         public void InitializeContextMenu()
         {
             _contextMenuThreats.Items.Clear();
+            _contextMenuThreatTypes.Items.Clear();
             AddScope(Scope.Gray);
             AddScope(Scope.Blue);
             AddScope(Scope.Green);
@@ -541,10 +548,11 @@ namespace ThreatModelingThreatsManager
                     priorityName = null;
                     priorityValues = null;
                 }
-                // The source and flow names are first replaced by these markers and only filled in
-                // after all passes. This keeps a destination name that contains another source
-                // name from being rewritten by a later pass.
+                // The source, target and flow names are first replaced by these markers and only
+                // filled in after all passes. This keeps a destination name that contains another
+                // source name from being rewritten by a later pass.
                 const string FlowPlaceholder = "{[<FLOW>]}";
+                const string TargetPlaceholder = "{[<TARGET>]}";
                 const string SourceStencilPlaceholder = "{[<SOURCE_STENCIL>]}";
                 foreach (var property in _settings.Properties)
                 {
@@ -577,8 +585,8 @@ namespace ThreatModelingThreatsManager
                                     if (!string.IsNullOrWhiteSpace(sourceTargetName) && !string.IsNullOrWhiteSpace(destTargetName))
                                     {
                                         sourcePropertyUpdated = _settings.StrictChecking ? 
-                                                                sourcePropertyUpdated.Replace(sourceTargetName, destTargetName) : 
-                                                                ReplaceEx(sourcePropertyUpdated, sourceTargetName, destTargetName);
+                                                                sourcePropertyUpdated.Replace(sourceTargetName, TargetPlaceholder) : 
+                                                                ReplaceEx(sourcePropertyUpdated, sourceTargetName, TargetPlaceholder);
                                     }
                                     if (!string.IsNullOrWhiteSpace(sourceFlowName) && !string.IsNullOrWhiteSpace(destFlowName))
                                     {
@@ -590,6 +598,7 @@ namespace ThreatModelingThreatsManager
                                     // value removes the marker. The markers are only inserted when
                                     // both names are set, though.
                                     sourcePropertyUpdated = sourcePropertyUpdated.Replace(FlowPlaceholder, destFlowName);
+                                    sourcePropertyUpdated = sourcePropertyUpdated.Replace(TargetPlaceholder, destTargetName);
                                     sourcePropertyUpdated = sourcePropertyUpdated.Replace(SourceStencilPlaceholder, destSourceName);
                                     destThreat.SetValue(property.Name, sourcePropertyUpdated, null, null, _settings.UserName);
                                 }
@@ -1648,6 +1657,7 @@ namespace ThreatModelingThreatsManager
 
         protected override void Dispose(bool disposing)
         {
+            Threat.Changed -= ThreatOnChanged;
             if (disposing && components != null)
             {
                 components.Dispose();

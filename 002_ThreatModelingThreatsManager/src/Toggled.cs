@@ -54,6 +54,16 @@ namespace ThreatModelingThreatsManager
             _enabled.ResetDirtyFlag();
         }
 
+        /// <summary>
+        /// A copy with its own enabled state, so that changing the copy leaves this option alone.
+        /// </summary>
+        public Toggled Clone()
+        {
+            var result = (Toggled)MemberwiseClone();
+            result._enabled = new Tarnishable<bool>(Enabled);
+            return result;
+        }
+
         public override string ToString()
         {
             // A null or blank label falls back to the name.

@@ -371,6 +371,16 @@ namespace ThreatsManager.Tests
                 Assert.Equal("erin", settings.UserName);
                 Assert.False(settings.Properties.Single(x => x.Name == "Title").Enabled);
                 Assert.False(Ui.Field<OptionsInfo>(form, "_settings").SmartCopy);
+
+                // The dialog's copy of the settings shares nothing with the window's.
+                var copy = (OptionsInfo)Ui.Field<OptionsInfo>(form, "_settings").Clone();
+                copy.SetProperty("UserThreatDescription", false);
+                copy.SetMarker("Gray", false);
+                copy.SetPriorityValue("High", 1);
+                settings = Ui.Field<OptionsInfo>(form, "_settings");
+                Assert.True(settings.Properties.Single(x => x.Name == "UserThreatDescription").Enabled);
+                Assert.Contains(settings.Markers, x => x.Name == "Gray");
+                Assert.Equal(4, settings.Priority.PriorityValues.OfType<PriorityValueProperty>().Single(x => x.Name == "High").Value);
             });
         }
 

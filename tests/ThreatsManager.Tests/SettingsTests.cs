@@ -96,6 +96,8 @@ namespace ThreatsManager.Tests
                 "<markers><add name=\"Red\" enabled=\"False\" /></markers><priority name=\"Priority\" label=\"Priority\"><values>" +
                 "<add name=\"High\" value=\"9\" /><add name=\"Medium\" value=\"5\" /></values></priority></threatsManager></configuration>");
             Directory.Delete(version, true);
+            // A newer version folder that holds no user.config is passed over.
+            Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(version), "0.9.5.0"));
 
             // What the program wrote once it had taken the older values over (it may write again).
             string text = null;
