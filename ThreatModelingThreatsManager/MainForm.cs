@@ -19,7 +19,7 @@ namespace ThreatModelingThreatsManager
 {
     public partial class MainForm : Form
     {
-        #region Private memebers.
+        #region Private members.
 
         private string _fileName = null;
         private string _extension = null;
@@ -36,7 +36,7 @@ namespace ThreatModelingThreatsManager
         {
             InitializeComponent();
 
-            _threatsPanel.CountersUpdated += ThreatsPanelCountersUpdates;
+            _threatsPanel.CountersUpdated += ThreatsPanelCountersUpdated;
             _threatsPanel.DirtyUpdated += ThreatsPanelDirtyUpdated;
             _threatsPanel.ThreatSelected += ThreatsPanelThreatSelected;
             _threatsPanel.ThreatUnSelected += ThreatsPanelThreatsUnselected;
@@ -112,7 +112,7 @@ namespace ThreatModelingThreatsManager
             Text = _dirty ? _caption + "*" : _caption;
         }
 
-        private void ThreatsPanelCountersUpdates()
+        private void ThreatsPanelCountersUpdated()
         {
             _numberTotalThreats.Text = _threatsPanel.TotalThreats.ToString();
             _numberMitigatedThreats.Text = _threatsPanel.MitigatedThreats.ToString();

@@ -89,8 +89,8 @@ namespace ThreatModelingThreatsManager
 
             // Materialised once, because the sequence is enumerated twice: by Any and by the loop
             // below.
-            var prpty = properties as PropertyDefinition[] ?? properties.ToArray();
-            if (!prpty.Any())
+            var definitions = properties as PropertyDefinition[] ?? properties.ToArray();
+            if (!definitions.Any())
             {
                 throw new ArgumentException(ThreatModeling.Resources.Errors.ArgumentNotDefined, nameof(properties));
             }
@@ -125,21 +125,21 @@ namespace ThreatModelingThreatsManager
                     using (var stream = File.OpenRead(oldConfigFile))
                     {
                         var serializer = new XmlSerializer(typeof(UserConfig));
-                        var config2 = serializer.Deserialize(stream) as UserConfig;
+                        var oldConfig = serializer.Deserialize(stream) as UserConfig;
                         // Fallbacks when the old file lacks a value: smart copy on, strict
                         // checking off, threshold 100, method Threshold, smart backup on, max
                         // versions 0 and port 0. User name and proxy stay null.
-                        section.SmartCopy = config2?.ThreatsManagerConfig?.SmartCopy ?? true;
-                        section.StrictChecking = config2?.ThreatsManagerConfig?.StrictChecking ?? false;
-                        section.CompletenessThreshold = config2?.ThreatsManagerConfig?.CompletenessThreshold ?? 100;
-                        section.CompletenessMethod = config2?.ThreatsManagerConfig?.CompletenessMethod ?? CompletenessMethod.Threshold;
-                        section.SmartBackup = config2?.ThreatsManagerConfig?.SmartBackup ?? true;
-                        section.MaxVersions = config2?.ThreatsManagerConfig?.MaxVersions ?? 0;
-                        section.UserName = config2?.ThreatsManagerConfig?.UserName;
-                        section.Proxy = config2?.ThreatsManagerConfig?.Proxy;
-                        section.Port = config2?.ThreatsManagerConfig?.Port ?? 0;
+                        section.SmartCopy = oldConfig?.ThreatsManagerConfig?.SmartCopy ?? true;
+                        section.StrictChecking = oldConfig?.ThreatsManagerConfig?.StrictChecking ?? false;
+                        section.CompletenessThreshold = oldConfig?.ThreatsManagerConfig?.CompletenessThreshold ?? 100;
+                        section.CompletenessMethod = oldConfig?.ThreatsManagerConfig?.CompletenessMethod ?? CompletenessMethod.Threshold;
+                        section.SmartBackup = oldConfig?.ThreatsManagerConfig?.SmartBackup ?? true;
+                        section.MaxVersions = oldConfig?.ThreatsManagerConfig?.MaxVersions ?? 0;
+                        section.UserName = oldConfig?.ThreatsManagerConfig?.UserName;
+                        section.Proxy = oldConfig?.ThreatsManagerConfig?.Proxy;
+                        section.Port = oldConfig?.ThreatsManagerConfig?.Port ?? 0;
 
-                        var oldProperties = config2?.ThreatsManagerConfig?.Properties;
+                        var oldProperties = oldConfig?.ThreatsManagerConfig?.Properties;
                         if (oldProperties != null)
                         {
                             foreach (var property in oldProperties)
@@ -148,7 +148,7 @@ namespace ThreatModelingThreatsManager
                             }
                         }
 
-                        var markers = config2?.ThreatsManagerConfig?.Markers;
+                        var markers = oldConfig?.ThreatsManagerConfig?.Markers;
                         if (markers != null)
                         {
                             foreach (var marker in markers)
@@ -157,8 +157,8 @@ namespace ThreatModelingThreatsManager
                             }
                         }
 
-                        var priority = new PriorityProperty(config2?.ThreatsManagerConfig?.Priority?.Name, config2?.ThreatsManagerConfig?.Priority?.Label);
-                        var values = config2?.ThreatsManagerConfig?.Priority?.Values;
+                        var priority = new PriorityProperty(oldConfig?.ThreatsManagerConfig?.Priority?.Name, oldConfig?.ThreatsManagerConfig?.Priority?.Label);
+                        var values = oldConfig?.ThreatsManagerConfig?.Priority?.Values;
                         if (values != null)
                         {
                             foreach (var value in values)
@@ -189,7 +189,7 @@ namespace ThreatModelingThreatsManager
 
             // Properties with HideFromUi get no entry, so SetProperty rejects their names. A
             // repeated name makes Dictionary.Add throw ArgumentException.
-            foreach (var property in prpty)
+            foreach (var property in definitions)
             {
                 if (!property.HideFromUi)
                 {
@@ -328,11 +328,11 @@ namespace ThreatModelingThreatsManager
             {
                 if (noFile || property.IsDirty)
                 {
-                    var prpty = section.ThreatProperties.OfType<Property>().FirstOrDefault(x =>
+                    var entry = section.ThreatProperties.OfType<Property>().FirstOrDefault(x =>
                         string.CompareOrdinal(x.Name, property.Name) == 0);
-                    if (prpty != null)
+                    if (entry != null)
                     {
-                        prpty.Enabled = property.Enabled;
+                        entry.Enabled = property.Enabled;
                     }
                 }
             }
@@ -341,11 +341,11 @@ namespace ThreatModelingThreatsManager
             // is added.
             foreach (var marker in _markers.Values)
             {
-                var prpty = section.Markers.OfType<Property>().FirstOrDefault(x =>
+                var entry = section.Markers.OfType<Property>().FirstOrDefault(x =>
                     string.CompareOrdinal(x.Name, marker.Name) == 0);
-                if (prpty != null)
+                if (entry != null)
                 {
-                    prpty.Enabled = marker.Enabled;
+                    entry.Enabled = marker.Enabled;
                 }
                 else
                 {
@@ -532,13 +532,13 @@ namespace ThreatModelingThreatsManager
             // Does nothing when there is no priority or no value with that name. The value object
             // is changed in place rather than through the Value setter, so the dirty flag is
             // raised explicitly for Save to write the priority.
-            var pp = _priority.Value;
-            var npp = pp?.PriorityValues.OfType<PriorityValueProperty>().FirstOrDefault(x =>
+            var priority = _priority.Value;
+            var value = priority?.PriorityValues.OfType<PriorityValueProperty>().FirstOrDefault(x =>
                 string.CompareOrdinal(x.Name, name) == 0);
 
-            if (npp != null)
+            if (value != null)
             {
-                npp.Value = priorityValue;
+                value.Value = priorityValue;
                 _priority.SetDirtyFlag();
             }
         }

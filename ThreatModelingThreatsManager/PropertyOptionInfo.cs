@@ -12,18 +12,18 @@ namespace ThreatModelingThreatsManager
     {
         public PropertyOptionInfo(Configuration config, ThreatsManagerConfigurationSection section, PropertyDefinition definition) : base(config, section, definition.Name, definition.Label)
         {
-            var prpty = section.ThreatProperties.OfType<Property>().FirstOrDefault(x =>
+            var entry = section.ThreatProperties.OfType<Property>().FirstOrDefault(x =>
                 string.CompareOrdinal(x.Name, definition.Name) == 0);
             // A property with no stored entry is added enabled and saved at once, so
             // OptionsInfo.Save later finds an entry to update.
-            if (prpty == null)
+            if (entry == null)
             {
-                prpty = new Property(definition.Name, true);
-                section.ThreatProperties.Add(prpty);
+                entry = new Property(definition.Name, true);
+                section.ThreatProperties.Add(entry);
                 config.Save();
             }
 
-            _enabled = new Tarnishable<bool>(prpty.Enabled);
+            _enabled = new Tarnishable<bool>(entry.Enabled);
         }
     }
 }

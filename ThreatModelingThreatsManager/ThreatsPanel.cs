@@ -429,7 +429,7 @@ namespace ThreatModelingThreatsManager
             int position0 = 0;
             int position1 = count = position0;
             int outlen = position1;
-            string orignalUpper = original.ToUpper();
+            string originalUpper = original.ToUpper();
             string patternUpper = pattern.ToUpper();
             // Buffer size assumes the most matches that could fit, original.Length /
             // pattern.Length, each growing the text by replacement.Length - pattern.Length. For
@@ -437,7 +437,7 @@ namespace ThreatModelingThreatsManager
             // chars. When the replacement is not longer, no extra room is reserved.
             int inc = (original.Length / pattern.Length) * (replacement.Length - pattern.Length);
             char[] chars = new char[original.Length + Math.Max(0, inc)];
-            while ((count = orignalUpper.IndexOf(patternUpper, position0)) != -1)
+            while ((count = originalUpper.IndexOf(patternUpper, position0)) != -1)
             {
                 for (int i = position0; i < count; ++i)
                 {
@@ -482,10 +482,10 @@ namespace ThreatModelingThreatsManager
                 string destTargetName = null;
                 // These cells hold the flow, source and target ids as Guid strings, as written by
                 // LoadThreats. They are turned into names through the model below.
-                string flowSourceNameValue = source["FlowName"].Value as string;
+                string sourceFlowNameValue = source["FlowName"].Value as string;
                 string sourceSourceNameValue = source["SourceName"].Value as string;
                 string sourceTargetNameValue = source["TargetName"].Value as string;
-                string flowDestNameValue = dest["FlowName"].Value as string;
+                string destFlowNameValue = dest["FlowName"].Value as string;
                 string destSourceNameValue = dest["SourceName"].Value as string;
                 string destTargetNameValue = dest["TargetName"].Value as string;
                 if (copy)
@@ -493,11 +493,11 @@ namespace ThreatModelingThreatsManager
                     // A name pair is used only when both the source and the destination id parse
                     // and resolve. Otherwise that pair stays null and its substitution pass is
                     // skipped.
-                    if (flowSourceNameValue != null && Guid.TryParse(flowSourceNameValue, out Guid flowSourceNameGuid) &&
-                        flowDestNameValue != null && Guid.TryParse(flowDestNameValue, out Guid flowDestNameGuid))
+                    if (sourceFlowNameValue != null && Guid.TryParse(sourceFlowNameValue, out Guid sourceFlowNameGuid) &&
+                        destFlowNameValue != null && Guid.TryParse(destFlowNameValue, out Guid destFlowNameGuid))
                     {
-                        var sourceFlow = _model.GetFlowInfo(flowSourceNameGuid);
-                        var destFlow = _model.GetFlowInfo(flowDestNameGuid);
+                        var sourceFlow = _model.GetFlowInfo(sourceFlowNameGuid);
+                        var destFlow = _model.GetFlowInfo(destFlowNameGuid);
                         if (sourceFlow != null && destFlow != null)
                         {
                             sourceFlowName = sourceFlow.Name;
@@ -644,9 +644,8 @@ namespace ThreatModelingThreatsManager
                     FlatStyle = FlatStyle.Standard,
                 };
                 cboStatus.SelectedIndexChanged += ControlOnSelectedIndexChanged;
-                var items = Enum.GetValues(typeof(ThreatState));
-                var args = items.OfType<ThreatState>().Select(x => x.GetEnumLabel());
-                cboStatus.Items.AddRange(args.ToArray());
+                var labels = Enum.GetValues(typeof(ThreatState)).OfType<ThreatState>().Select(x => x.GetEnumLabel());
+                cboStatus.Items.AddRange(labels.ToArray());
                 item.Control = cboStatus;
                 _properties.SetupControlItem(item);
                 item.Name = "Status";
@@ -751,7 +750,7 @@ namespace ThreatModelingThreatsManager
                 _notStartedThreats = 0;
                 _dataSet = GetDataDefinition();
                 List<string> typeIds = new List<string>();
-                var mapTypeByType = new Dictionary<string, List<Threat>>();
+                var threatsByTypeId = new Dictionary<string, List<Threat>>();
                 foreach (var threat in threats)
                 {
                     var threatTypeId = threat.TypeId;
@@ -760,29 +759,29 @@ namespace ThreatModelingThreatsManager
                     List<Threat> threatsList;
                     if (typeIds.Contains(threatTypeId))
                     {
-                        threatsList = mapTypeByType[threatTypeId];
+                        threatsList = threatsByTypeId[threatTypeId];
                     }
                     else
                     {
                         typeIds.Add(threatTypeId);
                         threatsList = new List<Threat>();
-                        mapTypeByType.Add(threatTypeId, threatsList);
+                        threatsByTypeId.Add(threatTypeId, threatsList);
                         var row = _dataSet.Tables["ThreatTypes"].NewRow();
                         row["Name"] = typeName;
                         row["Key"] = threatTypeId;
                         _dataSet.Tables["ThreatTypes"].Rows.Add(row);
                     }
                     threatsList.Add(threat);
-                    var row2 = _dataSet.Tables["Threats"].NewRow();
-                    row2["ThreatName"] = typeName;
-                    row2["Mark"] = threat.Mark;
-                    row2["PageName"] = _model.GetPageName(threat.PageGuid);
-                    row2["FlowName"] = threat.FlowGuid.ToString();
-                    row2["SourceName"] = threat.SourceGuid.ToString();
-                    row2["TargetName"] = threat.TargetGuid.ToString();
-                    row2["ChangedBy"] = threat.ChangedBy;
-                    row2["ModifiedAt"] = threat.ModifiedAt;
-                    row2["State"] = threat.State.GetEnumLabel();
+                    var threatRow = _dataSet.Tables["Threats"].NewRow();
+                    threatRow["ThreatName"] = typeName;
+                    threatRow["Mark"] = threat.Mark;
+                    threatRow["PageName"] = _model.GetPageName(threat.PageGuid);
+                    threatRow["FlowName"] = threat.FlowGuid.ToString();
+                    threatRow["SourceName"] = threat.SourceGuid.ToString();
+                    threatRow["TargetName"] = threat.TargetGuid.ToString();
+                    threatRow["ChangedBy"] = threat.ChangedBy;
+                    threatRow["ModifiedAt"] = threat.ModifiedAt;
+                    threatRow["State"] = threat.State.GetEnumLabel();
                     switch (threat.State)
                     {
                         case ThreatState.AutoGenerated:
@@ -798,12 +797,12 @@ namespace ThreatModelingThreatsManager
                             _mitigatedThreats++;
                             break;
                     }
-                    row2["Key"] = threat.Key;
+                    threatRow["Key"] = threat.Key;
                     foreach (var property in _model.Properties)
                     {
-                        row2[property.Name] = threat.GetValue(property.Name);
+                        threatRow[property.Name] = threat.GetValue(property.Name);
                     }
-                    _dataSet.Tables["Threats"].Rows.Add(row2);
+                    _dataSet.Tables["Threats"].Rows.Add(threatRow);
                 }
                 // The data source is bound only after every row is in place. Binding raises
                 // DataBindingComplete once per panel.
@@ -949,11 +948,11 @@ namespace ThreatModelingThreatsManager
             var control = _properties.ActiveControl;
             if (_currentThreat != null && control is RichTextBox)
             {
-                var source = _model.GetElementInfo(_currentThreat.TargetGuid);
-                if (source != null)
+                var target = _model.GetElementInfo(_currentThreat.TargetGuid);
+                if (target != null)
                 {
                     var txt = control as RichTextBox;
-                    InsertText(txt, source.Name);
+                    InsertText(txt, target.Name);
                 }
             }
         }
@@ -1347,21 +1346,21 @@ namespace ThreatModelingThreatsManager
             if (row["Name"] != null && row["Name"].Value != DBNull.Value)
             {
                 var threatName = (string)row["Name"].Value;
-                bool any = _dataSet.Tables["Threats"].Rows.OfType<DataRow>().Any(
+                bool anyUnfinished = _dataSet.Tables["Threats"].Rows.OfType<DataRow>().Any(
                     x => x["ThreatName"] != null && x["ThreatName"] != DBNull.Value &&
                          string.CompareOrdinal((string)x["ThreatName"], threatName) == 0 &&
                          x["State"] != null && x["State"] != DBNull.Value && (
                              string.CompareOrdinal((string)x["State"], ThreatState.AutoGenerated.GetEnumLabel()) == 0 ||
                              string.CompareOrdinal((string)x["State"], ThreatState.NeedsInvestigation.GetEnumLabel()) == 0));
-                if (!any)
+                if (!anyUnfinished)
                 {
                     row.CellStyles.Default.Background = new Background(Color.LightGreen);
                     row.CellStyles.Selected.Background = new Background(Color.YellowGreen);
                     return;
                 }
-                var any2 = _dataSet.Tables["Threats"].Rows.OfType<DataRow>().Any(
+                var anyNotStarted = _dataSet.Tables["Threats"].Rows.OfType<DataRow>().Any(
                     x => x["ThreatName"] != null && x["ThreatName"] != DBNull.Value && string.CompareOrdinal((string)x["ThreatName"], threatName) == 0 && x["State"] != null && x["State"] != DBNull.Value && string.CompareOrdinal((string)x["State"], ThreatState.AutoGenerated.GetEnumLabel()) == 0);
-                if (!any2)
+                if (!anyNotStarted)
                 {
                     row.CellStyles.Default.Background = new Background(Color.LightYellow);
                     row.CellStyles.Selected.Background = new Background(Color.Yellow);
