@@ -1,7 +1,3 @@
-using System.CodeDom;
-using System.CodeDom.Compiler;
-using ThreatModeling.ThreatsManager.Aspects;
-
 namespace ThreatModeling.ThreatsManager.Model
 {
     public interface IChange

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using DevComponents.DotNetBar.SuperGrid;
 using DevComponents.DotNetBar.SuperGrid.Style;
@@ -252,7 +251,6 @@ namespace ThreatModelingThreatsManager
 
         public virtual void CellKeyDown(KeyEventArgs e)
         {
-            Keys k = e.KeyData;
             this.OnKeyDown(e);
         }
 

@@ -6,14 +6,11 @@ using System.Net;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
-using DevComponents.DotNetBar.Controls;
 using Exceptionless;
 using ThreatModeling.ThreatsManager.Model;
 using ThreatModelingThreatsManager.Dialogs;
-using DevCompStyleManager = DevComponents.DotNetBar.StyleManager;
 using Application = System.Windows.Forms.Application;
 using ThreatModeling.Resources;
-using ThreatModelingThreatsManager.Properties;
 
 namespace ThreatModelingThreatsManager
 {
@@ -362,7 +359,7 @@ namespace ThreatModelingThreatsManager
             }
             else
             {
-                DesktopAlert.Show(String.Format("Document has not changed."),
+                DesktopAlert.Show("Document has not changed.",
                     eDesktopAlertColor.Blue, eAlertPosition.BottomRight);
             }
         }

@@ -1,5 +1,4 @@
 using System.Configuration;
-using Microsoft.Win32;
 
 namespace ThreatModelingThreatsManager
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Linq;
@@ -13,7 +12,6 @@ using DevComponents.DotNetBar.SuperGrid.Style;
 using DevComponents.DotNetBar.Layout;
 using DevComponents.DotNetBar.Controls;
 using ThreatModeling.Resources;
-using ThreatModeling.ThreatsManager;
 using ThreatModeling.ThreatsManager.Model;
 
 namespace ThreatModelingThreatsManager
@@ -397,7 +395,6 @@ namespace ThreatModelingThreatsManager
                 throw new ArgumentNullException(nameof(dest));
             }
             var mark = dest["Mark"].Value as string;
-            var s = Scope.All;
             // A null or unknown mark does not parse. It counts as "Block" when it says so,
             // otherwise as unmarked (Clear).
             if (!Enum.TryParse(mark, out Scope parsedScope))
@@ -413,8 +410,8 @@ namespace ThreatModelingThreatsManager
             // == binds tighter than ^, which binds tighter than &&. So the colour case reads
             // (parsedScope == scope.Scope) ^ scope.Not. For example, Blue with Not on a Gray row
             // gives false ^ true, so the row is copied.
-            return (parsedScope != s &&
-                    (scope.Scope == s && (!scope.Not || (scope.Not && parsedScope == Scope.Clear)) || scope.Scope != s && parsedScope == scope.Scope ^ scope.Not));
+            return (parsedScope != Scope.All &&
+                    (scope.Scope == Scope.All && (!scope.Not || (scope.Not && parsedScope == Scope.Clear)) || scope.Scope != Scope.All && parsedScope == scope.Scope ^ scope.Not));
         }
 
         /// <summary>
@@ -427,8 +424,7 @@ namespace ThreatModelingThreatsManager
         {
             int count;
             int position0 = 0;
-            int position1 = count = position0;
-            int outlen = position1;
+            int outlen = 0;
             string originalUpper = original.ToUpper();
             string patternUpper = pattern.ToUpper();
             // Buffer size assumes the most matches that could fit, original.Length /
@@ -473,7 +469,6 @@ namespace ThreatModelingThreatsManager
             var destThreat = _model.GetThreat(dest["Key"].FormattedValue);
             if (destThreat != null && _settings.Properties != null)
             {
-                var copy = _settings.SmartCopy;
                 string sourceFlowName = null;
                 string sourceSourceName = null;
                 string sourceTargetName = null;
@@ -488,7 +483,7 @@ namespace ThreatModelingThreatsManager
                 string destFlowNameValue = dest["FlowName"].Value as string;
                 string destSourceNameValue = dest["SourceName"].Value as string;
                 string destTargetNameValue = dest["TargetName"].Value as string;
-                if (copy)
+                if (_settings.SmartCopy)
                 {
                     // A name pair is used only when both the source and the destination id parse
                     // and resolve. Otherwise that pair stays null and its substitution pass is
@@ -738,7 +733,7 @@ namespace ThreatModelingThreatsManager
         /// Rebuilds the data set and the counters from scratch. The total counts every threat,
         /// while each state counter only counts its own state.
         /// </summary>
-        private void LoadThreats(System.Collections.Generic.IEnumerable<Threat> threats)
+        private void LoadThreats(IEnumerable<Threat> threats)
         {
             if (threats != null)
             {
@@ -918,12 +913,11 @@ namespace ThreatModelingThreatsManager
         public void InsertFlowName()
         {
             var control = _properties.ActiveControl;
-            if (_currentThreat != null && control is RichTextBox)
+            if (_currentThreat != null && control is RichTextBox txt)
             {
                 var flow = _model.GetFlowInfo(_currentThreat.FlowGuid);
                 if (flow != null)
                 {
-                    var txt = control as RichTextBox;
                     InsertText(txt, flow.Name);
                 }
             }
@@ -932,12 +926,11 @@ namespace ThreatModelingThreatsManager
         public void InsertSourceName()
         {
             var control = _properties.ActiveControl;
-            if (_currentThreat != null && control is RichTextBox)
+            if (_currentThreat != null && control is RichTextBox txt)
             {
                 var source = _model.GetElementInfo(_currentThreat.SourceGuid);
                 if (source != null)
                 {
-                    var txt = control as RichTextBox;
                     InsertText(txt, source.Name);
                 }
             }
@@ -946,12 +939,11 @@ namespace ThreatModelingThreatsManager
         public void InsertTargetName()
         {
             var control = _properties.ActiveControl;
-            if (_currentThreat != null && control is RichTextBox)
+            if (_currentThreat != null && control is RichTextBox txt)
             {
                 var target = _model.GetElementInfo(_currentThreat.TargetGuid);
                 if (target != null)
                 {
-                    var txt = control as RichTextBox;
                     InsertText(txt, target.Name);
                 }
             }
